@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// Helper script that actually sets up the NPC's inventory in the inventory example.
+/// </summary>
+
+[AddComponentMenu("NGUI/Examples/Equip Items")]
+public class EquipItems : MonoBehaviour
+{
+	public int[] itemIDs;
+
+	void Start ()
+	{
+		if (itemIDs != null && itemIDs.Length > 0)
+		{
+			InvEquipment eq = GetComponent<InvEquipment>();
+			if (eq == null) eq = gameObject.AddComponent<InvEquipment>();
+
+			int maxQuality = 12;
+
+			for (int i = 0, imax = itemIDs.Length; i < imax; ++i)
+			{
+				int id = itemIDs[i];
+				InvBaseItem bi = InvDatabase.FindByID(id);
+
+				if (bi != null)
+				{
+					InvGameItem item = new InvGameItem(id, bi);
+					item.quality = (InvGameItem.Quality)Random.Range(0, maxQuality);
+					item.itemLevel = NGUITools.RandomRange(bi.minItemLevel, bi.maxItemLevel);
+					eq.Equip(item);
+				}
+				else Debug.LogWarning("Can't resolve the item ID of " + id);
+			}
+		}
+
+		// Clean this component up since it's no longer needed
+		Destroy(this);
+	}
+}
