@@ -79,7 +79,7 @@ public class GameController : MonoBehaviour {
             Destroy(this);            
         }
 
-        if (MenuData.selected_map != default(MenuData.Map)) {
+        if (MenuData.selected_map != default(MenuData.MAP)) {
             // Roughly a one-in-four chance: Range(0, 100) returns 0..99 and 25 of those values are
             // below 25.
             GameData.isNightMode = UnityEngine.Random.Range(0, 100) < 25;
