@@ -13,6 +13,8 @@ public static class Host
         Boot();
         string line;
         while ((line = Console.ReadLine()) != null && Execute(line)) { }
+        // As Unity does when the player quits.
+        PlayerPrefs.Save();
     }
 
     // A new run: the engine starts empty with the saved preferences, and the first scene is loaded.
@@ -85,10 +87,10 @@ public static class Host
         Player.Frame();
     }
 
-    // The first active object of that name, or a path from a root ("Menu/carName").
+    // The first active object of that name, or of that path's end ("carsPanel/carName").
     public static GameObject Find(string name)
     {
-        GameObject go = Player.Objects.FirstOrDefault(o => o.activeInHierarchy && (o.name == name || Path(o) == name));
+        GameObject go = Player.Objects.FirstOrDefault(o => o.activeInHierarchy && (o.name == name || ("/" + Path(o)).EndsWith("/" + name)));
         if (go == null) Console.WriteLine("No active object " + name);
         return go;
     }

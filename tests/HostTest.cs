@@ -15,7 +15,7 @@ public abstract class HostTest
     protected HostTest()
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
-        File.Delete(prefsFile);
+        PlayerPrefs.DeleteAll();
         GameData.isHeadStartEnable = GameData.isDoubleReward = false;
         PaymentMenu.paymentType = PaymentMenu.PAYMENT_TYPE.COIN;
         NewRun();
@@ -23,9 +23,10 @@ public abstract class HostTest
 
     protected static UserProfile Profile { get { return ProfileManager.userProfile; } }
 
-    // The game started again: what it saved is read back.
+    // The game quit and started again: what it saved is read back.
     protected static void NewRun()
     {
+        PlayerPrefs.Save();
         ProfileManager.settings = null;
         ProfileManager.userProfile = null;
         Host.Boot();

@@ -49,7 +49,7 @@ namespace UnityEngine
             PlayerPrefs.Load();
         }
 
-        // Input from the host reaches the scripts at the start of the next frame.
+        // Input from the host reaches the scripts in the next frame, after Start and before Update.
         public static void Queue(Action action) { input.Add(action); }
         public static void ReleaseKey(KeyCode key) { keysReleased.Add(key); }
         public static void Tap(Vector2 guiPoint) { nextTap = guiPoint; }
@@ -62,17 +62,19 @@ namespace UnityEngine
             Time.Advance();
             Input.keysUp = new HashSet<KeyCode>(keysReleased);
             keysReleased.Clear();
-            Action[] actions = input.ToArray();
-            input.Clear();
-            foreach (Action a in actions) Guard("input", a);
-            foreach (MonoBehaviour s in Running(false))
+            // Scripts turned on by another's Start start in the same frame.
+            MonoBehaviour[] starting;
+            while ((starting = Running(false).Where(s => !s.started).ToArray()).Length > 0)
             {
-                if (!s.started)
+                foreach (MonoBehaviour s in starting)
                 {
                     s.started = true;
                     Send(s, "Start");
                 }
             }
+            Action[] actions = input.ToArray();
+            input.Clear();
+            foreach (Action a in actions) Guard("input", a);
             foreach (MonoBehaviour s in Running(true)) Send(s, "Update");
             StepCoroutines();
             foreach (MonoBehaviour s in Running(true)) Send(s, "LateUpdate");
