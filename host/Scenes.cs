@@ -15,6 +15,9 @@ public static partial class Scenes
             case "Shop":
                 Shop();
                 return true;
+            case "Inventory":
+                Inventory();
+                return true;
         }
         return false;
     }
