@@ -57,8 +57,6 @@ namespace com.dev.util
             // Lists are joined with the first delimiter and split on any of them.
             public static void changeDelimiters(char[] separators)
             {
-                if (separators == null || separators.Length == 0)
-                    throw new ArgumentException("At least one delimiter is needed.", "separators");
                 delimiters = separators;
             }
 
