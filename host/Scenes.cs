@@ -15,6 +15,11 @@ public static partial class Scenes
             case "Shop":
                 Shop();
                 return true;
+            case "ScenePlay":
+            case "ScenePlay1":
+            case "ScenePlay2":
+                Play();
+                return true;
         }
         return false;
     }
@@ -45,14 +50,15 @@ public static partial class Scenes
     }
 
     // Gives each unset field of an engine or UI type a placeholder: a child object named after the field
-    // holding that component, or a blank asset. The game's own scripts and arrays are wired by the scene.
+    // holding that component, or a blank asset. The game's own scripts and arrays are wired by the scene; fields
+    // hidden from the inspector are left to the scripts.
     public static T Fill<T>(T script) where T : Component
     {
         for (Type t = script.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
         {
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(script) != null) continue;
+                if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetCustomAttribute<HideInInspector>() != null || f.GetValue(script) != null) continue;
                 Type type = f.FieldType;
                 bool widget = type.Namespace == null && type.Name.StartsWith("UI") && !type.IsAbstract;
                 if (type == typeof(GameObject)) f.SetValue(script, Obj(f.Name, script.transform));

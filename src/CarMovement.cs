@@ -64,6 +64,7 @@ public class CarMovement : ExtendBehaviour
 
         GameData.isStartGameNotChangeMap = true; 
         waitRotateWheel = new WaitForSeconds(0.05f);
+        StartCoroutine(RotateWheel());
 
         wheelFLRim = carWheelFL.GetChild(0);
         wheelFRRim = carWheelFR.GetChild(0);

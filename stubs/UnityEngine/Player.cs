@@ -30,10 +30,14 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Objects { get { return objects.Where(o => o).ToArray(); } }
 
-        // A new run: no objects, time at zero, the saved PlayerPrefs read again.
+        // A new run: no objects (nor their components), time at zero, the saved PlayerPrefs read again.
         public static void Reset()
         {
-            foreach (GameObject go in objects) go.destroyed = true;
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             objects.Clear();
             scripts.Clear();
             routines.Clear();
