@@ -39,6 +39,7 @@ public static partial class Scenes
         Move(menu, menu.gunsPanel.transform, "gunName", "damageSprite", "reloadSprite");
         Move(menu, menu.armorPanel.transform, "armorName", "armorDesc");
         Move(menu, menu.missilesPanel.transform, "missileDamage", "missileAreaOfEffect", "missileNumber", "missileName");
+        Move(menu, menu.shopPanel.transform, "buyByCoin", "buyByZombie", "buyFullversion");
         Move(menu, menu.buyByCoin.transform, "buyByCoinLabel");
         Move(menu, menu.buyByZombie.transform, "buyByZombieLabel");
 
