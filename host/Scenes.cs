@@ -15,6 +15,12 @@ public static partial class Scenes
             case "Shop":
                 Shop();
                 return true;
+            case "Payment":
+                Payment();
+                return true;
+            case "FreeCoin":
+                FreeCoin();
+                return true;
         }
         return false;
     }
