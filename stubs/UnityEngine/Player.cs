@@ -33,7 +33,7 @@ namespace UnityEngine
         // A new run: no objects, time at zero, the saved PlayerPrefs read again.
         public static void Reset()
         {
-            foreach (GameObject go in objects) go.destroyed = true;
+            foreach (GameObject go in objects.ToArray()) MarkDestroyed(go);
             objects.Clear();
             scripts.Clear();
             routines.Clear();
