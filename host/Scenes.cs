@@ -23,6 +23,12 @@ public static partial class Scenes
             case "ScenePlay2":
                 Play();
                 return true;
+            case "Payment":
+                Payment();
+                return true;
+            case "FreeCoin":
+                FreeCoin();
+                return true;
         }
         return false;
     }
