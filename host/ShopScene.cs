@@ -50,8 +50,8 @@ public static partial class Scenes
             menu.armors[i] = Obj("Armor", menu.cars[i].transform).With<CarArmor>();
             menu.armors[i].armors = Objects(MenuData.NUMBER_ARMOR, menu.armors[i].transform, "Armor");
         }
+        menu.gunsGroup.transform.position = new Vector3(2f, 1f, 0f);
         menu.guns = Objects(MenuData.NUMBER_GUNS, menu.gunsGroup.transform, "Gun");
-        for (int i = 0; i < menu.guns.Length; i++) menu.guns[i].transform.position = new Vector3(0f, 1f, i);
         menu.missiles = Objects(MenuData.NUMBER_MISSILES, menu.missilesGroup.transform, "Missile");
 
         menu.freeLookCam = Script<FreeLookCam>();

@@ -30,7 +30,11 @@ public class ShopTests : HostTest
     [Fact]
     public void BrowsingWrapsAroundShowsInfoAndSavesTheSelection()
     {
+        // Back closes the free gift case, which hides the preview camera.
+        Run("key Escape");
+        Assert.True((Find("FreeLookCam").transform.forward - new Vector3(0f, -2f, 6f).normalized).sqrMagnitude < 1e-6f);
         Run("click Menu chooseGunPanel", "click Menu prev", "frames 120");
+        Assert.True((Find("FreeLookCam").transform.forward - new Vector3(2f, -1f, 6f).normalized).sqrMagnitude < 1e-6f);
         Assert.Equal("Dark dragon", Text("gunName"));
         Assert.Equal(0.44f, Get<UISprite>("damageSprite").fillAmount, 2);
         Assert.Equal(7, Profile.shop.selectedGun);
