@@ -93,7 +93,7 @@ namespace UnityEngine
             return scripts.Where(s => s && s.awoken && s.enabled && s.gameObject.activeInHierarchy && (!startedOnly || s.started)).ToArray();
         }
 
-        public static void EndOfFrame()
+        private static void EndOfFrame()
         {
             while (destroyQueue.Count > 0)
             {
@@ -274,7 +274,7 @@ namespace UnityEngine
             return result;
         }
 
-        public static MethodInfo Method(Type type, string name)
+        private static MethodInfo Method(Type type, string name)
         {
             string key = type.FullName + "." + name;
             MethodInfo found;
