@@ -466,8 +466,7 @@ public class CarMovement : ExtendBehaviour
         {
             if (transform.position.x < 3f)
             {
-                // Steering right targets a drift of 5 at the handling rate, while steering left
-                // targets -speedHandling at rate 3, so the two directions are not symmetric.
+                // Steering targets a drift of 5 (left: -5) at the handling rate.
                 moveRotate = Mathf.LerpAngle(moveRotate, rotateAngle, 3 * Time.deltaTime);
                 moveDir.x = Mathf.Lerp(moveDir.x, 5f, speedHandling * Time.deltaTime);
             } else
@@ -485,7 +484,7 @@ public class CarMovement : ExtendBehaviour
             if (transform.position.x > -3f)
             {
                 moveRotate = Mathf.LerpAngle(moveRotate, -rotateAngle, 3 * Time.deltaTime);
-                moveDir.x = Mathf.Lerp(moveDir.x, -speedHandling, 3 * Time.deltaTime);
+                moveDir.x = Mathf.Lerp(moveDir.x, -5f, speedHandling * Time.deltaTime);
             } else
             {
                 Vector3 temppos = transform.position;

@@ -170,6 +170,7 @@ public class CarStats : ExtendBehaviour
 
 		if (startmissile >= 0) {
 			ProfileManager.userProfile.missiles.missiles[startmissile].number = missile.Value;		
+			ProfileManager.userProfile.saveMissileData();
 		}
         isMagnet = false;
         ProfileManager.saveAll();

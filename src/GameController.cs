@@ -213,13 +213,12 @@ public class GameController : MonoBehaviour {
         for (int i = 0; i < hits.Length; i++) {
             if (hits[i].gameObject.tag == "ZombieWalk") {
                 Vector3 temp = hits[i].transform.position;
+                bloodImpact.Spawn(temp + Vector3.up);
                 // Zombies are moved 2000 units along x before being deactivated, which puts them
                 // far from the play area before any reuse.
                 temp.x += 2000;
                 hits[i].transform.position = temp;
                 hits[i].gameObject.SetActive(false);
-                // The blood is spawned at the moved position, 2000 units off to the side.
-                bloodImpact.Spawn(hits[i].transform.position + Vector3.up);
             }
             else if (hits[i].gameObject.tag == "Obs") {
                 // The origin sits behind and below the obstacle with a random 1 to 3 sideways

@@ -32,14 +32,17 @@ public class GuiController : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Escape-key pause toggle. The ad is shown only when pausing, and the half-second wait runs in
-    /// scaled time, so it takes effect before timeScale is set to 0.
+    /// Escape-key pause toggle. The ad is shown only when pausing, and the half-second wait counts
+    /// real time, so it also ends while timeScale is 0.
     /// </summary>
     IEnumerator showAds() {
         if (Time.timeScale > 0f) {
             AdsManager.showInterestialAd("gamepause");
         }
-        yield return new WaitForSeconds(.5f);
+        float waitEnd = Time.realtimeSinceStartup + .5f;
+        while (Time.realtimeSinceStartup < waitEnd) {
+            yield return null;
+        }
         ProfileManager.settings.musicVolume.setValue(sliderMusicVolume.value);
         ProfileManager.settings.sfxVolume.setValue(sliderSfxVolume.value);
         ProfileManager.settings.sensitivity.setValue(sliderSensitivity.value);
@@ -220,13 +223,14 @@ public class GuiController : MonoBehaviour {
         AutoFade.LoadLevel("FreeCoin");
     }
     public void BuyItemFromOffer() {
-        // Fewer than 100 coins sends the player to the Payment scene. Otherwise the offered item
-        // is chosen by its sprite name, and no coins are deducted here.
+        // Fewer than 100 coins sends the player to the Payment scene. Otherwise 100 coins buy the
+        // offered item, chosen by its sprite name.
         if ((int)ProfileManager.userProfile.coin < 100) {
             ProfileManager.saveAll();
             AutoFade.LoadLevel("Payment");
         }
         else {
+            ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin - 100);
             // These sprite names must match the atlas names exactly; any other name adds nothing
             // but still saves.
             switch (GameController.Instance.recommendSprite.spriteName) {

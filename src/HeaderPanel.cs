@@ -26,9 +26,11 @@ public class HeaderPanel : BaseShopPanel {
 	}
 
 	public void Update() {
-        // At full fuel no timer is shown and no regeneration happens.
+        // At full fuel no timer is shown and no regeneration happens; the regeneration clock is held
+        // at now, so it starts when the tank drops below full.
         if ((int)ProfileManager.userProfile.fuel == 10)
         {
+            ProfileManager.userProfile.lastGenFuel.setValue(System.DateTime.Now);
             timeSprite.gameObject.SetActive(false);
             fuelSprite.fillAmount = 1;
         }

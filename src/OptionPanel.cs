@@ -36,13 +36,6 @@ public class OptionPanel : BaseShopPanel {
         ProfileManager.settings.sfxVolume.setValue(soundVolume.value);
         ProfileManager.settings.musicVolume.setValue(musicVolume.value);
         ProfileManager.settings.sensitivity.setValue(sensitivity.value);
-        // touchControl is rewritten from the touchToSteer button's enabled state, after chooseTilt
-        // or chooseTouch may already have set it.
-        if(touchToSteer.isEnabled) {
-            ProfileManager.settings.touchControl.setValue(true);
-        } else {
-            ProfileManager.settings.touchControl.setValue(false);
-        }
         menu.back();
     }
 

@@ -67,7 +67,9 @@ public class PlayTests : HostTest
         Assert.Same(meshes[2], Get<SkinnedMeshRenderer>("LOD").sharedMesh);
         Assert.NotEqual(0f, Car.FindChild("CarBody/Wheel RL/Rim").localEulerAngles.x);
 
-        Run("tilt 0.5", "frames 120");
+        Run("tilt 0.5", "frames 20");
+        float right = Car.position.x;
+        Run("frames 100");
         Assert.InRange(Car.position.x, 2.5f, 3.1f);
         float x = Car.position.x;
         Run("tilt -0.5", "frames 60");
@@ -87,6 +89,10 @@ public class PlayTests : HostTest
         Assert.Equal((3 * 162.2f, 162.2f), (Find("Map0").transform.position.z, Find("Map1").transform.position.z));
         Run("frames 60");
         Assert.Same(meshes[0], Get<SkinnedMeshRenderer>("LOD").sharedMesh);
+
+        // Steering left mirrors steering right.
+        Run("click GuiController RestartGamePlay", "frames 60", "tilt -0.5", "frames 20");
+        Assert.Equal(-right, Car.position.x, 3);
     }
 
     [Fact]
@@ -135,6 +141,7 @@ public class PlayTests : HostTest
         Run("trigger Missile(Clone) Obs0");
         Assert.False(Shown("Missile(Clone)") || Shown("Zombie0") || Shown("Zombie1") || Shown("Zombie2"));
         Assert.True(Shown("Explosion(Clone)"));
+        Assert.InRange(Find("Blood(Clone)").transform.position.x, -1f, 1f);
         Assert.NotEqual(Vector3.zero, Get<Rigidbody>("Obs0").velocity);
         Assert.Equal(("2", "0", "250"), (Text("missileLabel"), Text("totalKillZombieLabel"), Text("ammoLabel")));
 
@@ -169,7 +176,7 @@ public class PlayTests : HostTest
         Run("frames 10");
         Assert.True(Shown("gameoverGUI"));
         Run("click GuiController BuyItemFromOffer");
-        Assert.Equal(("1", 151), (Text("offerCountItem"), (int)Profile.coin));
+        Assert.Equal(("1", 51), (Text("offerCountItem"), (int)Profile.coin));
 
         Run("click GuiController StartCountScoreEndGame", "frames 1");
         Assert.Equal("10 M", Text("endScore"));
@@ -200,6 +207,8 @@ public class PlayTests : HostTest
         Assert.False(Shown("pauseGUI"));
         Run("frames 3");
         Assert.True(Shown("pauseGUI") && Time.timeScale == 0f);
+        Run("key Escape", "frames 31");
+        Assert.True(!Shown("pauseGUI") && Time.timeScale == 1f);
         int first = CarStats.totalScore.Value;
         Run("click GuiController RestartGamePlay");
         Assert.Equal(("ScenePlay", -20f, 9), (Application.loadedLevelName, Z, (int)Profile.fuel));
@@ -223,6 +232,7 @@ public class PlayTests : HostTest
         Assert.False(Get<GunController>("GunController").enabled);
         // The box's missiles left at the end of the run are saved as owned missiles.
         Run("click GuiController ExitGamePlay");
+        NewRun();
         Assert.Equal(49, Profile.missiles.missiles[0].number);
     }
 

@@ -94,7 +94,8 @@ public class ShopTests : HostTest
     [Fact]
     public void PlayGoesThroughMapAndPowerUpsSpendsFuelAndLoadsTheMap()
     {
-        Save(() => { Profile.numberHeadStart.setValue(1); Profile.shop.selectedGun = 3; });
+        // The tank has been full for an hour: Play's unit does not come back at once.
+        Save(() => { Profile.numberHeadStart.setValue(1); Profile.shop.selectedGun = 3; Profile.lastGenFuel.setValue(DateTime.Now.AddHours(-1)); });
         Run("click Menu play");
         Assert.True(Shown("ChooseMapPanel") && !Shown("shopPanel"));
         Run("click Menu back");
@@ -173,7 +174,8 @@ public class ShopTests : HostTest
     [Fact]
     public void OptionsApplySavesCancelLeavesAndFeedbackOpensTheStorePage()
     {
-        Run("click Menu chooseGunPanel", "click HeaderPanel openOption", "slider musicVolume 0.25", "slider soundVolume 0.5", "click OptionPanel applyOption", "frames 1");
+        Run("click Menu chooseGunPanel", "click HeaderPanel openOption", "slider musicVolume 0.25", "slider soundVolume 0.5", "click OptionPanel chooseTilt", "click OptionPanel applyOption", "frames 1");
+        Assert.False(ProfileManager.settings.touchControl);
         Assert.Equal(0.25f, (float)ProfileManager.settings.musicVolume);
         Assert.Equal(0.5f, (float)ProfileManager.settings.sfxVolume);
         Assert.Equal(0.25f, Find("SoundManager/backgroundMusic").GetComponent<AudioSource>().volume);
