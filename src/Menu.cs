@@ -392,7 +392,7 @@ public class Menu : BaseMenu
 
 	/// <summary>
 	/// Steps to the next item, wrapping past the end back to 0, and saves the new selection to the
-	/// profile even if the item is not owned.
+	/// profile if the item is owned.
 	/// </summary>
 	public void next()
 	{

@@ -105,24 +105,34 @@ public class UserProfile
 		saveInts("armors", Array.ConvertAll(armors.boughtArmors, b => b ? 1 : 0));
 	}
 
+	// The select methods keep only an owned item (a missile type with missiles left); for any
+	// other index the saved selection stays as it was.
 	public void selectCar(int index) {
-		shop.selectedCar = index;
-		saveShopData();
+		if (cars.boughtCars[index]) {
+			shop.selectedCar = index;
+			saveShopData();
+		}
 	}
 
 	public void selectGun(int index) {
-		shop.selectedGun = index;
-		saveShopData();
+		if (guns.guns[index].isBought) {
+			shop.selectedGun = index;
+			saveShopData();
+		}
 	}
 
 	public void selectArmor(int index) {
-		shop.selectedArmor = index;
-		saveShopData();
+		if (armors.boughtArmors[index]) {
+			shop.selectedArmor = index;
+			saveShopData();
+		}
 	}
 
 	public void selectMissile(int index) {
-		shop.selectedMissile = index;
-		saveShopData();
+		if (missiles.missiles[index].number > 0) {
+			shop.selectedMissile = index;
+			saveShopData();
+		}
 	}
 
 	private void saveShopData() {

@@ -29,9 +29,14 @@ public class PlayTests : HostTest
             Profile.isMap2_Unlocked.setValue(true);
             Profile.missiles.missiles[1].number = 7;
             Profile.saveMissileData();
+            Profile.cars.boughtCars[1] = Profile.armors.boughtArmors[1] = Profile.guns.guns[1].isBought = true;
+            Profile.saveCarData();
+            Profile.saveArmorData();
+            Profile.saveGunData();
             ProfileManager.settings.musicVolume.setValue(0.5f);
         });
-        Enter(3, "click Menu next", "click Menu chooseArmorPanel", "click Menu next", "click Menu chooseGunPanel", "click Menu next",
+        // Car 3 is not owned: the run takes car 2, the last owned one browsed.
+        Enter(3, "click Menu next", "click Menu next", "click Menu chooseArmorPanel", "click Menu next", "click Menu chooseGunPanel", "click Menu next",
             "click Menu chooseMissilesPanel", "click Menu next", Play, "click ChooseMapPanel chooseMap_2", Play,
             "click PowerUpPanel buyMissileBox", "click PowerUpPanel buyHealthPotion");
         Assert.Equal("ScenePlay1", Application.loadedLevelName);
@@ -133,7 +138,7 @@ public class PlayTests : HostTest
     [Fact]
     public void TheTurretKillsZombiesInRangeAndAMissileBlowsUpWhatIsAroundIt()
     {
-        Save(() => { Profile.missiles.missiles[0].number = 3; Profile.saveMissileData(); });
+        Save(() => { Profile.missiles.missiles[0].number = 3; Profile.saveMissileData(); Profile.guns.guns[1].isBought = true; Profile.saveGunData(); });
         Enter(1, "click Menu chooseGunPanel", "click Menu next", "click Menu chooseMissilesPanel", "click Menu next", "click Menu prev", Play, Play);
         // Fired from the start, the missile reaches the first zombies (z 30 to 34) before the turret does.
         Run("frames 1", "click GuiController RocketFired", "frames 56");
@@ -223,8 +228,10 @@ public class PlayTests : HostTest
     public void WithNothingChosenTheRunHasBaseHpNoAmmoAndAMissileBoxArmsMissileOne()
     {
         Save(() => Profile.coin.setValue(100));
-        // Seed 3 would give a night on chapter 2; chapter 1 has none.
-        Enter(3, Play, Play, "click PowerUpPanel buyMissileBox");
+        // Seed 3 would give a night on chapter 2; chapter 1 has none. The Destroyer, the Dark dragon and
+        // the Crush machine are browsed but not owned, so the run has none of them.
+        Enter(3, "click Menu prev", "click Menu chooseGunPanel", "click Menu prev", "click Menu chooseArmorPanel", "click Menu prev",
+            Play, Play, "click PowerUpPanel buyMissileBox");
         Assert.False(Shown("NightVision"));
         Assert.Null(Car.GetComponent<CarDead>().mayCua);
         Run("frames 1", "click GuiController RocketFired");

@@ -30,6 +30,7 @@ public class ShopTests : HostTest
     [Fact]
     public void BrowsingWrapsAroundShowsInfoAndSavesTheSelection()
     {
+        Save(() => { Profile.cars.boughtCars[8] = true; Profile.saveCarData(); });
         // Back closes the free gift case, which hides the preview camera.
         Run("key Escape");
         Assert.True((Find("FreeLookCam").transform.forward - new Vector3(0f, -2f, 6f).normalized).sqrMagnitude < 1e-6f);
@@ -37,7 +38,8 @@ public class ShopTests : HostTest
         Assert.True((Find("FreeLookCam").transform.forward - new Vector3(2f, -1f, 6f).normalized).sqrMagnitude < 1e-6f);
         Assert.Equal("Dark dragon", Text("gunName"));
         Assert.Equal(0.44f, Get<UISprite>("damageSprite").fillAmount, 2);
-        Assert.Equal(7, Profile.shop.selectedGun);
+        // Not owned: the saved selection stays.
+        Assert.Equal(-1, Profile.shop.selectedGun);
         Assert.True(Shown("gunsPanel") && Shown("Gun7") && !Shown("carsPanel"));
         Assert.Equal(UIButtonColor.State.Disabled, Get<UIButton>("gunButton").state);
         Assert.Equal(Color.red, Get<UILabel>("gunButtonLabel").color);
@@ -53,7 +55,7 @@ public class ShopTests : HostTest
         NewRun();
         Run("frames 1");
         Assert.Equal("Destroyer", Text("carName"));
-        Assert.Equal(new[] { 8, 1, 0, 1 }, new[] { Profile.shop.selectedCar, Profile.shop.selectedArmor, Profile.shop.selectedGun, Profile.shop.selectedMissile });
+        Assert.Equal(new[] { 8, -1, -1, -1 }, new[] { Profile.shop.selectedCar, Profile.shop.selectedArmor, Profile.shop.selectedGun, Profile.shop.selectedMissile });
     }
 
     [Fact]
