@@ -12,6 +12,7 @@ public static partial class Scenes
         menu.soundManager = Script<SoundManager>();
         menu.headerPanelScript = Panel<HeaderPanel>(menu, true);
         menu.header = menu.headerPanelScript.gameObject;
+        Move(menu.headerPanelScript, menu.headerPanelScript.timeSprite.transform, "minuteLabel", "secondLabel");
         menu.optionPanelScript = Panel<OptionPanel>(menu, false);
         menu.optionPanel = menu.optionPanelScript.gameObject;
         menu.optionPanelScript.selectedSprite = Many<UISprite>(2, menu.optionPanel.transform, "selectedSprite");

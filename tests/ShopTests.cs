@@ -90,7 +90,7 @@ public class ShopTests : HostTest
         Save(() => Profile.lastGenFuel.setValue(DateTime.Now.AddHours(-10)));
         Run("frames 2");
         Assert.Equal(10, (int)Profile.fuel);
-        Assert.False(Shown("timeSprite"));
+        Assert.False(Shown("timeSprite") || Shown("minuteLabel") || Shown("secondLabel"));
     }
 
     [Fact]

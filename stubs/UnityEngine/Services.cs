@@ -2,7 +2,6 @@
 // preferences, logging, sphere overlap queries, the immediate-mode GUI and WWW requests.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -133,7 +132,6 @@ namespace UnityEngine
 
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(data)); }
         public static bool HasKey(string key) { return data.ContainsKey(key); }
-        public static void DeleteKey(string key) { data.Remove(key); }
         public static void DeleteAll() { data.Clear(); }
 
         private static string Get(string key, char type)
@@ -144,22 +142,6 @@ namespace UnityEngine
 
         public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
         public static void SetString(string key, string value) { data[key] = "s:" + value; }
-
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            string v = Get(key, 'i');
-            return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
-        }
-
-        public static void SetInt(string key, int value) { data[key] = "i:" + value.ToString(CultureInfo.InvariantCulture); }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v = Get(key, 'f');
-            return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
-        }
-
-        public static void SetFloat(string key, float value) { data[key] = "f:" + value.ToString("R", CultureInfo.InvariantCulture); }
     }
 
     public static class Physics
