@@ -7,12 +7,13 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-// Gift codes typed on the Payment scene's keypad, sent to the gift-code server stand-in through HTTP_PROXY.
+// Gift codes typed on the Payment scene's keypad, sent to the gift-code server stand-in through HTTPS_PROXY.
 public class GiftCodeTests : HostTest
 {
     private const string Confirm = "tap 427 182", Cancel = "tap 427 257", Backspace = "tap 427 62";
 
-    // HttpClient reads HTTP_PROXY once a process, so every test here uses this one free loopback port.
+    // HttpClient reads HTTPS_PROXY once a process, so every test here uses this one free loopback port. The
+    // stand-in's certificate is trusted through SSL_CERT_FILE (tests.runsettings).
     private static readonly int port = ProxyPort();
 
     private static int ProxyPort()
@@ -21,7 +22,7 @@ public class GiftCodeTests : HostTest
         free.Start();
         int p = ((IPEndPoint)free.LocalEndpoint).Port;
         free.Stop();
-        Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + p);
+        Environment.SetEnvironmentVariable("HTTPS_PROXY", "http://127.0.0.1:" + p);
         return p;
     }
 
@@ -85,6 +86,9 @@ public class GiftCodeTests : HostTest
         Run("frames 180", Confirm, "frames 1");
         Assert.Equal("Result: response is in bad format\n", Notice);
         Assert.Equal((0, 0, 10), ((int)Profile.coin, (int)Profile.zombie, (int)Profile.fuel));
+        // The 3 seconds count on across a new level.
+        Run("load Payment", "click PaymentMenu chooseGiftCodePanel", "frames 180", Confirm, "frames 1");
+        Assert.StartsWith("Error: Connection refused", Notice);
     }
 
     // A server that answers the next request with this text, as no stand-in would.
@@ -97,14 +101,15 @@ public class GiftCodeTests : HostTest
             using (TcpClient client = listener.AcceptTcpClient())
             {
                 listener.Stop();
-                var reader = new StreamReader(client.GetStream());
+                Stream stream = GiftCodeServer.Tunnel(client);
+                var reader = new StreamReader(stream);
                 int length = 0;
                 for (string line; (line = reader.ReadLine()) != "";)
                 {
                     if (line.StartsWith("Content-Length:")) length = int.Parse(line.Substring(15));
                 }
                 reader.ReadBlock(new char[length], 0, length);
-                var writer = new StreamWriter(client.GetStream());
+                var writer = new StreamWriter(stream);
                 writer.Write("HTTP/1.1 200 OK\r\nContent-Length: " + text.Length + "\r\nConnection: close\r\n\r\n" + text);
                 writer.Flush();
             }

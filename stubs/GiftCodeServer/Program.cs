@@ -1,7 +1,10 @@
-// Stand-in for the game's gift-code server (not its code): a plain HTTP server on 127.0.0.1 that answers
+// Stand-in for the game's gift-code server (not its code): an HTTPS server on 127.0.0.1 that answers
 // GiftCodeManager's form post (game_id, gift_code, time_stamp, hash) with "statusCode;opCode": 0 and the
 // code's opCode from codes.txt, 1 a code not there, 2 codes.txt unreadable, 3 a wrong hash or game id,
 // 4 a field missing or a code not of 9 digits. Any other request gets 404.
+// The game reaches it as its HTTPS proxy: the stand-in answers the CONNECT itself and speaks TLS with a
+// self-signed certificate for giftcode.example, made at start and written to giftcode-cert.pem in the
+// working folder, for the game to trust through SSL_CERT_FILE.
 // Run: dotnet run --project stubs/GiftCodeServer -- [PORT]   (default 8087)
 using System;
 using System.Collections.Generic;
@@ -9,13 +12,16 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Net.Security;
 using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 
 public static class GiftCodeServer
 {
     private const string GameId = "1", Salt = "YOUR_HASH_SALT";
+    private static readonly X509Certificate2 certificate = MakeCertificate();
 
     public static void Main(string[] args)
     {
@@ -38,8 +44,11 @@ public static class GiftCodeServer
                 {
                     using (TcpClient client = listener.AcceptTcpClient())
                     {
-                        try { Serve(client.GetStream()); }
-                        catch (IOException) { }
+                        try { Serve(Tunnel(client)); }
+                        catch (Exception e) when (e is IOException || e is System.Security.Authentication.AuthenticationException)
+                        {
+                            Console.WriteLine(e.Message);
+                        }
                     }
                 }
             }
@@ -51,9 +60,34 @@ public static class GiftCodeServer
         return listener;
     }
 
-    // The request line (through a proxy it carries the full URL), the headers, then a form body of
-    // Content-Length bytes.
-    private static void Serve(NetworkStream stream)
+    private static X509Certificate2 MakeCertificate()
+    {
+        var request = new CertificateRequest("CN=giftcode.example", ECDsa.Create(ECCurve.NamedCurves.nistP256), HashAlgorithmName.SHA256);
+        var names = new SubjectAlternativeNameBuilder();
+        names.AddDnsName("giftcode.example");
+        request.CertificateExtensions.Add(names.Build());
+        X509Certificate2 made = request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddYears(1));
+        File.WriteAllText("giftcode-cert.pem", made.ExportCertificatePem());
+        return made;
+    }
+
+    // The proxy's CONNECT request and its headers, the answer that the tunnel is open, then TLS inside it.
+    public static Stream Tunnel(TcpClient client)
+    {
+        NetworkStream stream = client.GetStream();
+        var reader = new StreamReader(stream, Encoding.ASCII);
+        string connect = reader.ReadLine() ?? "";
+        while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+        if (!connect.StartsWith("CONNECT ")) throw new IOException("not a CONNECT request: " + connect);
+        byte[] open = Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n");
+        stream.Write(open, 0, open.Length);
+        var tls = new SslStream(stream);
+        tls.AuthenticateAsServer(certificate);
+        return tls;
+    }
+
+    // The request line, the headers, then a form body of Content-Length bytes.
+    private static void Serve(Stream stream)
     {
         var reader = new StreamReader(stream, Encoding.ASCII);
         string[] request = (reader.ReadLine() ?? "").Split(' ');

@@ -78,9 +78,9 @@ namespace com.dev.util.giftcode
 
         public void checkGiftCode(string giftCode)
         {
-            if (Time.timeSinceLevelLoad - lastRequest >= 3f)
+            if (Time.realtimeSinceStartup - lastRequest >= 3f)
             {
-                lastRequest = Time.timeSinceLevelLoad;
+                lastRequest = Time.realtimeSinceStartup;
                 StartCoroutine(checkGiftCodeOnline(giftCode));
             }
             else
@@ -98,7 +98,7 @@ namespace com.dev.util.giftcode
             form.AddField("time_stamp", time);
             form.AddField("hash", GiftCodeData.sha256(time + GiftCodeData.gameID + code + "YOUR_HASH_SALT"));
             GiftCodeData.logDebug("Sending request...");
-            WWW www = new WWW("http://giftcode.example/gift_code_controller/process_giftcode.php", form);
+            WWW www = new WWW("https://giftcode.example/gift_code_controller/process_giftcode.php", form);
             yield return www;
             postProcessResult(www.error, www.text);
         }
