@@ -314,7 +314,7 @@ public class CarMovement : ExtendBehaviour
         carWheelFR.localEulerAngles = Vector3.up * moveRotate * 0.5f;
 
         //Moving wheels
-        if (moveRotate > 1.5f || isPulled)
+        if (Mathf.Abs(moveRotate) > 1.5f || isPulled)
         {
             wheelFLRim.Rotate(Vector3.left, -2000 * Time.deltaTime);
             wheelFRRim.Rotate(Vector3.left, -2000 * Time.deltaTime);
@@ -434,6 +434,7 @@ public class CarMovement : ExtendBehaviour
                 if (GameData.missile == GameData.MissileType.None)
                 {
                     GameData.missile = GameData.MissileType.Missile1;
+                    CarStats.missile.Value += ProfileManager.userProfile.missiles.missiles[0].number;
                 }
             }
 

@@ -76,7 +76,7 @@ public class CarStats : ExtendBehaviour
 		}
         
         // Each run consumes one stored missile box for +50 missiles and selects the first missile
-        // type if none is chosen.
+        // type, with its stored missiles, if none is chosen.
         if ((int)ProfileManager.userProfile.numberMissileBox > 0)
         {
             missile.Value += 50;
@@ -84,6 +84,7 @@ public class CarStats : ExtendBehaviour
             if (GameData.missile == GameData.MissileType.None)
             {
                 GameData.missile = GameData.MissileType.Missile1;
+                missile.Value += ProfileManager.userProfile.missiles.missiles[0].number;
             }
         }
 

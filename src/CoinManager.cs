@@ -6,16 +6,18 @@ public class CoinManager : MonoBehaviour
 	public Transform[] coins;
 
     private Transform tr;
+    private Vector3 origin;
 
     void Awake()
     {
         tr = transform;
+        origin = tr.localPosition;
     }
 	void OnEnable ()
     {
-        // The integer Random.Range gives a lane offset of -3 to 2 each time the row is reused; the
-        // offset adds to the previous one, not to a fixed origin.
-        tr.position += Vector3.left * Random.Range(-3, 3);
+        // The integer Random.Range gives a lane offset of -3 to 2 each time the row is reused,
+        // taken from the row's place in its map segment.
+        tr.localPosition = origin + Vector3.left * Random.Range(-3, 3);
         coins[0].position = tr.position;
         coins[0].gameObject.SetActive(true);
         for (int i = 1; i < coins.Length; i++)

@@ -73,10 +73,9 @@ public class GuiController : MonoBehaviour {
                 if (indexCount == 0) {
                     if (cnt <= CarStats.totalScore.Value) {
                         endScore.text = string.Format("{0} M", cnt);
-                        // Step per frame is 10 * (60 / targetFrameRate), in integers: 60 fps gives
-                        // 10 and 30 fps gives 20. Above 60 fps the quotient is 0 and the count
-                        // stalls, and if targetFrameRate is left at -1 the step becomes -600.
-                        cnt += 10 * (60 / Application.targetFrameRate);
+                        // Step per frame is 600 per second of the frame's time, at least 1: 60 fps
+                        // gives 10 and 30 fps gives 20.
+                        cnt += Mathf.Max(1, Mathf.RoundToInt(600f * Time.deltaTime));
                     }
                     else {
                         indexCount++;
@@ -92,7 +91,7 @@ public class GuiController : MonoBehaviour {
                 else if (indexCount == 2) {
                     if (cnt <= CarStats.totalKillZombie.Value) {
                         endKill.text = cnt.ToString();
-                        cnt += 10 * (60 / Application.targetFrameRate);
+                        cnt += Mathf.Max(1, Mathf.RoundToInt(600f * Time.deltaTime));
                     }
                     else {
                         indexCount++;
@@ -108,7 +107,7 @@ public class GuiController : MonoBehaviour {
                 else if (indexCount == 3) {
                     if (cnt <= CarStats.totalCoin.Value) {
                         endCoin.text = cnt.ToString();
-                        cnt += 10 * (60 / Application.targetFrameRate);
+                        cnt += Mathf.Max(1, Mathf.RoundToInt(600f * Time.deltaTime));
                     }
                     else {
                         indexCount++;

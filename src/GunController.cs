@@ -56,8 +56,9 @@ public class GunController : ExtendBehaviour {
             enabled = false;
             return;
         }
-        // 625 is 25 squared: a target farther than 25 units is dropped. The search radius of 28 is
-        // larger, so a newly found target may be dropped again at once.
+        // 625 is 25 squared: a target farther than 25 units is dropped. Of the zombies within the
+        // search radius of 28, the first within 25 units and 65° of the car's forward direction
+        // is taken.
         if (target == null || (target.position - rootTransform.position).sqrMagnitude > 625f) {
             if (particleBullet.activeSelf) {
                 particleBullet.SetActive(false);
@@ -66,12 +67,18 @@ public class GunController : ExtendBehaviour {
                 }
             }
             Collider[] hits = Physics.OverlapSphere(rootTransform.position, 28f, layers.value);
-            if (hits.Length > 0) {
-                target = hits[0].transform;                
+            for (int i = 0; i < hits.Length; i++) {
+                Vector3 dir = hits[i].transform.position - rootTransform.position;
+                if (dir.sqrMagnitude > 625f || Vector3.Angle(rootTransform.forward, dir) > 65f) {
+                    continue;
+                }
+                target = hits[i].transform;
+                timerKill = 0f;
                 // The kill time in seconds comes from the damage value: Giants take 2 minus the
                 // bonus, others 0.75 minus the bonus. For example, gun tier 4 gives 0.75 - 0.25 =
                 // 0.5 s.
-                dameKill = (hits[0].name.Contains("Giant")) ? (2f - dameBonus) : (0.75f - dameBonus);
+                dameKill = (hits[i].name.Contains("Giant")) ? (2f - dameBonus) : (0.75f - dameBonus);
+                break;
             }
         }
         else {

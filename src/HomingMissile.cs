@@ -24,9 +24,9 @@ public class HomingMissile : MonoBehaviour {
         if (timer > lifeTime) {
             gameObject.SetActive(false);
         }
-        // Translate works in local space by default, so passing tr.forward does not aim along the
-        // world forward direction unless the missile is unrotated.
-        tr.Translate(tr.forward * speed * Time.deltaTime);
+        // Translate works in local space by default, so Vector3.forward moves along the missile's
+        // own forward direction.
+        tr.Translate(Vector3.forward * speed * Time.deltaTime);
     }
 
     private void OnTriggerEnter(Collider other) {

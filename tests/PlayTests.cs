@@ -103,6 +103,7 @@ public class PlayTests : HostTest
     [Fact]
     public void ZombiesObstaclesCoinsAndItemsActOnTheCar()
     {
+        Save(() => { Profile.missiles.missiles[0].number = 5; Profile.saveMissileData(); });
         Enter(1, Play, Play);
         Assert.Equal(new Vector3(2f, 0f, 28f), Find("Coin04").transform.position);
         Run("frames 60", "trigger Car Zombie0");
@@ -121,7 +122,8 @@ public class PlayTests : HostTest
         Run("trigger Car Map0/Items1/Health");
         Assert.Equal(100, CarStats.HP.Value);
         Run("trigger Car Map0/Items2/Ammo");
-        Assert.Equal(("5", GameData.MissileType.Missile1), (Text("missileLabel"), GameData.missile));
+        // No missile chosen: the ammo arms the first type, with its 5 stored missiles.
+        Assert.Equal(("10", GameData.MissileType.Missile1), (Text("missileLabel"), GameData.missile));
         Run("trigger Car Map0/Items0/Magnet", "frames 30");
         Assert.True(CarStats.isMagnet && Get<ParticleEmitter>("Car").emit);
         Assert.True((Find("Coin04").transform.position - Car.position).magnitude < 1f);
@@ -154,6 +156,15 @@ public class PlayTests : HostTest
         Assert.Equal("2", Text("totalKillZombieLabel"));
         Assert.True(int.Parse(Text("ammoLabel")) < 250);
         Assert.True(Find("Zombie3").transform.position.x > 1000f && Shown("Blood(Clone)"));
+
+        // With a head start the car passes Zombie4 before it dies; the turret leaves it behind and
+        // fires at the giant ahead.
+        Save(() => Profile.numberHeadStart.setValue(1));
+        Run("click GuiController ButtonPauseClicked", "click GuiController ExitGamePlay", "frames 1", Play, Play, Play);
+        while (Z < 112f) Run("frames 1");
+        int ammo = CarStats.ammo.Value;
+        while (Z < 137f) Run("frames 1");
+        Assert.True(CarStats.ammo.Value < ammo - 10);
     }
 
     [Fact]
@@ -227,7 +238,8 @@ public class PlayTests : HostTest
     [Fact]
     public void WithNothingChosenTheRunHasBaseHpNoAmmoAndAMissileBoxArmsMissileOne()
     {
-        Save(() => Profile.coin.setValue(100));
+        // Five missiles of the first type, as a free-coin prize gives them, not chosen in the shop.
+        Save(() => { Profile.coin.setValue(100); Profile.missiles.missiles[0].number = 5; Profile.saveMissileData(); });
         // Seed 3 would give a night on chapter 2; chapter 1 has none. The Destroyer, the Dark dragon and
         // the Crush machine are browsed but not owned, so the run has none of them.
         Enter(3, "click Menu prev", "click Menu chooseGunPanel", "click Menu prev", "click Menu chooseArmorPanel", "click Menu prev",
@@ -235,12 +247,12 @@ public class PlayTests : HostTest
         Assert.False(Shown("NightVision"));
         Assert.Null(Car.GetComponent<CarDead>().mayCua);
         Run("frames 1", "click GuiController RocketFired");
-        Assert.Equal((100, 0, 49, GameData.MissileType.Missile1), (CarStats.maxHP.Value, CarStats.ammo.Value, CarStats.missile.Value, GameData.missile));
+        Assert.Equal((100, 0, 54, GameData.MissileType.Missile1), (CarStats.maxHP.Value, CarStats.ammo.Value, CarStats.missile.Value, GameData.missile));
         Assert.False(Get<GunController>("GunController").enabled);
-        // The box's missiles left at the end of the run are saved as owned missiles.
+        // The box's missiles and the stored ones left at the end of the run are saved as owned missiles.
         Run("click GuiController ExitGamePlay");
         NewRun();
-        Assert.Equal(49, Profile.missiles.missiles[0].number);
+        Assert.Equal(54, Profile.missiles.missiles[0].number);
     }
 
     [Fact]

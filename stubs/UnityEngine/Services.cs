@@ -77,8 +77,6 @@ namespace UnityEngine
     public static class Application
     {
         public static string loadedLevelName { get; internal set; }
-        // The loop keeps 60 frames a second.
-        public static int targetFrameRate { get { return 60; } }
         // The last address OpenURL was given, and whether Quit was called; the host reads them.
         public static string lastOpenedURL { get; private set; }
         public static bool quitRequested { get; private set; }
