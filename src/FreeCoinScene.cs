@@ -53,9 +53,9 @@ public class FreeCoinScene : MonoBehaviour
 					
 					numberViewLabel[i].text = ProfileManager.userProfile.numberViewVideo + "/" + FreeCoinScene.GetRequiredNumberView (i);
 					
-					// The button is drawn as disabled; FreeCoinButton.OnClick checks the view
-					// count on its own.
-					this.receiveButton[i].SetState(UIButtonColor.State.Disabled, true);;
+					// The button is drawn as disabled until enough views are banked;
+					// FreeCoinButton.OnClick checks the view count on its own.
+					this.receiveButton[i].SetState(ProfileManager.userProfile.numberViewVideo >= FreeCoinScene.GetRequiredNumberView (i) ? UIButtonColor.State.Normal : UIButtonColor.State.Disabled, true);
 				}
 			}
 		}

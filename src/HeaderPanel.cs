@@ -50,8 +50,8 @@ public class HeaderPanel : BaseShopPanel {
                     remain = 10;
                 }
                 ProfileManager.userProfile.fuel.setValue(remain);
-                // The clock resets to now, so leftover seconds beyond whole intervals are dropped.
-                ProfileManager.userProfile.lastGenFuel.setValue(System.DateTime.Now);
+                // The clock moves on by the whole intervals, so leftover seconds count toward the next unit.
+                ProfileManager.userProfile.lastGenFuel.setValue(ProfileManager.userProfile.lastGenFuel.Data.AddSeconds(x * MenuData.FUEL_REGEN_DELTA));
 
                 fuelSprite.fillAmount = (int)ProfileManager.userProfile.fuel / 10f;
             }
@@ -59,8 +59,8 @@ public class HeaderPanel : BaseShopPanel {
             // Countdown is one interval minus the time since the last gain.
             System.TimeSpan time = new System.TimeSpan(System.TimeSpan.FromSeconds(MenuData.FUEL_REGEN_DELTA).Ticks - (System.DateTime.Now.Ticks - ProfileManager.userProfile.lastGenFuel.Data.Ticks));
 
-            minuteLabel.text = string.Format("{0:n00}", time.Minutes);
-            secondLabel.text = string.Format("{0:n00}", time.Seconds);
+            minuteLabel.text = string.Format("{0:00}", time.Minutes);
+            secondLabel.text = string.Format("{0:00}", time.Seconds);
         }
 
         // Labels are rebuilt only when the value changes, not every frame.

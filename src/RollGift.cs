@@ -196,9 +196,8 @@ public class RollGift : MonoBehaviour {
 					items[i].transform.localPosition = tempPos;
 				}
 				
-				// Checked on every loop pass, so countRoll can rise several times while lastItem
-				// stays 0; stop is only triggered on the exact value 3.
-				if(lastItem == 0)
+				// Counted only on the pass where item 0 itself wraps; stop is triggered on the third.
+				if(lastItem == 0 && tempPos.x <= deadLine)
 				{
 					countRoll++;
 					if(countRoll == 3) // after item[0] out deadline 3 times

@@ -85,7 +85,7 @@ public class ShopTests : HostTest
         Assert.Equal(900, MenuData.FUEL_REGEN_DELTA);
         Assert.Equal(8, (int)Profile.fuel);
         Assert.Equal(0.8f, Get<UISprite>("fuelSprite").fillAmount, 3);
-        Assert.Equal("14", Text("minuteLabel"));
+        Assert.Equal("13", Text("minuteLabel"));
         Assert.True(Shown("timeSprite"));
         Save(() => Profile.lastGenFuel.setValue(DateTime.Now.AddHours(-10)));
         Run("frames 2");
