@@ -56,7 +56,7 @@ public class CarStats : ExtendBehaviour
         max_hp_level += max_hp_level / 10 * ((int)GameData.armor + 1);
         saveMeCount = 1;
         maxHP.Value = max_hp_level;
-        bestScore.Value = (int)ProfileManager.userProfile.bestScore;
+        bestScore.Value = ProfileManager.userProfile.bestScore;
         bestScoreLabel.text = bestScore.Value.ToString();
 
         totalCoin.Value = 0;
@@ -77,10 +77,10 @@ public class CarStats : ExtendBehaviour
         
         // Each run consumes one stored missile box for +50 missiles and selects the first missile
         // type, with its stored missiles, if none is chosen.
-        if ((int)ProfileManager.userProfile.numberMissileBox > 0)
+        if (ProfileManager.userProfile.numberMissileBox > 0)
         {
             missile.Value += 50;
-            ProfileManager.userProfile.numberMissileBox.setValue((int)ProfileManager.userProfile.numberMissileBox - 1);
+            ProfileManager.userProfile.numberMissileBox.setValue(ProfileManager.userProfile.numberMissileBox - 1);
             if (GameData.missile == GameData.MissileType.None)
             {
                 GameData.missile = GameData.MissileType.Missile1;
@@ -89,10 +89,10 @@ public class CarStats : ExtendBehaviour
         }
 
         // A stored health potion is consumed for +100 max HP this run; HP starts full afterwards.
-        if ((int)ProfileManager.userProfile.numberHealthPotion > 0)
+        if (ProfileManager.userProfile.numberHealthPotion > 0)
         {
             maxHP.Value += 100;
-            ProfileManager.userProfile.numberHealthPotion.setValue((int)ProfileManager.userProfile.numberHealthPotion - 1);
+            ProfileManager.userProfile.numberHealthPotion.setValue(ProfileManager.userProfile.numberHealthPotion - 1);
         }
 
         HPgui.Value = maxHP.Value;
@@ -161,13 +161,13 @@ public class CarStats : ExtendBehaviour
     void OnDisable()
     {
         int startmissile = (int)GameData.missile;
-        if ((int)ProfileManager.userProfile.bestScore < totalScore.Value)
+        if (ProfileManager.userProfile.bestScore < totalScore.Value)
         {
             ProfileManager.userProfile.bestScore.setValue(totalScore.Value);
         }
-        ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin + totalCoin.Value);
-        ProfileManager.userProfile.totalScore.setValue((int)ProfileManager.userProfile.totalScore + totalScore.Value);
-        ProfileManager.userProfile.zombie.setValue((int)ProfileManager.userProfile.zombie + totalKillZombie.Value);
+        ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin + totalCoin.Value);
+        ProfileManager.userProfile.totalScore.setValue(ProfileManager.userProfile.totalScore + totalScore.Value);
+        ProfileManager.userProfile.zombie.setValue(ProfileManager.userProfile.zombie + totalKillZombie.Value);
 
 		if (startmissile >= 0) {
 			ProfileManager.userProfile.missiles.missiles[startmissile].number = missile.Value;		

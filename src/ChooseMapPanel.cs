@@ -47,7 +47,7 @@ public class ChooseMapPanel : BaseShopPanel {
             map3_locked.gameObject.SetActive(true);
         }
         // Restores the last played map and its highlight when the panel opens.
-        selectMap((int)ProfileManager.userProfile.lastPlayedMap);
+        selectMap(ProfileManager.userProfile.lastPlayedMap);
 
     }
 
@@ -108,13 +108,13 @@ public class ChooseMapPanel : BaseShopPanel {
         switch (mapNeedUnlock)
         {
             case MenuData.MAP.CHAPTER_2:
-                if ((int)ProfileManager.userProfile.zombie >= 3000)
+                if (ProfileManager.userProfile.zombie >= 3000)
                 {
                     map2_unlocked.gameObject.SetActive(true);
                     map2_locked.gameObject.SetActive(false);
                     selectMap(1);
-                    ProfileManager.userProfile.isMap2_Unlocked.setValue((bool)true);
-                    ProfileManager.userProfile.zombie.setValue((int)ProfileManager.userProfile.zombie - 3000);
+                    ProfileManager.userProfile.isMap2_Unlocked.setValue(true);
+                    ProfileManager.userProfile.zombie.setValue(ProfileManager.userProfile.zombie - 3000);
                 }
                 else
                 {
@@ -122,13 +122,13 @@ public class ChooseMapPanel : BaseShopPanel {
                 }
                 break;
             case MenuData.MAP.CHAPTER_3:
-                if ((int)ProfileManager.userProfile.zombie >= 5000)
+                if (ProfileManager.userProfile.zombie >= 5000)
                 {
                     map3_unlocked.gameObject.SetActive(true);
                     map3_locked.gameObject.SetActive(false);
                     selectMap(2);
-                    ProfileManager.userProfile.isMap3_Unlocked.setValue((bool)true);
-                    ProfileManager.userProfile.zombie.setValue((int)ProfileManager.userProfile.zombie - 5000);
+                    ProfileManager.userProfile.isMap3_Unlocked.setValue(true);
+                    ProfileManager.userProfile.zombie.setValue(ProfileManager.userProfile.zombie - 5000);
                 }
                 else
                 {

@@ -256,7 +256,7 @@ public class FreeCoinScene : MonoBehaviour
 	{
 		switch (id) {
 		case 0: {
-			int tmp = (int)ProfileManager.userProfile.fuel;
+			int tmp = ProfileManager.userProfile.fuel;
 			tmp += 2;
 			// Fuel is capped at 10, e.g. 7 + 4 stores 10.
 			if (tmp > 10)
@@ -266,7 +266,7 @@ public class FreeCoinScene : MonoBehaviour
 			ProfileManager.userProfile.fuel.setValue(tmp);
 			} break;
 		case 1: {
-			int tmp = (int)ProfileManager.userProfile.fuel;
+			int tmp = ProfileManager.userProfile.fuel;
 			tmp += 4;
 			if (tmp > 10)
 			{
@@ -275,7 +275,7 @@ public class FreeCoinScene : MonoBehaviour
 			ProfileManager.userProfile.fuel.setValue(tmp);
 			} break;
 		case 2: {
-			int tmp = (int)ProfileManager.userProfile.fuel;
+			int tmp = ProfileManager.userProfile.fuel;
 			tmp += 10;
 			if (tmp > 10)
 			{

@@ -196,8 +196,8 @@ public class GuiController : MonoBehaviour {
     public void SaveMeCoinClick() {
         // A revive costs 100 coins times the number of revives already used, so it grows 0, 100,
         // 200...
-        if ((int)ProfileManager.userProfile.coin >= CarStats.saveMeCount * 100) {
-            ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin - CarStats.saveMeCount * 100);
+        if (ProfileManager.userProfile.coin >= CarStats.saveMeCount * 100) {
+            ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin - CarStats.saveMeCount * 100);
             GameController.Instance.saveMeProgress.fillAmount = 1f;
             GameController.Instance.saveMeGUI.SetActive(false);
             GameController.Instance.gamePlayGUI.SetActive(true);
@@ -224,32 +224,32 @@ public class GuiController : MonoBehaviour {
     public void BuyItemFromOffer() {
         // Fewer than 100 coins sends the player to the Payment scene. Otherwise 100 coins buy the
         // offered item, chosen by its sprite name.
-        if ((int)ProfileManager.userProfile.coin < 100) {
+        if (ProfileManager.userProfile.coin < 100) {
             ProfileManager.saveAll();
             AutoFade.LoadLevel("Payment");
         }
         else {
-            ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin - 100);
+            ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin - 100);
             // These sprite names must match the atlas names exactly; any other name adds nothing
             // but still saves.
             switch (GameController.Instance.recommendSprite.spriteName) {
                 case "Re_Headstart": {
-                        ProfileManager.userProfile.numberHeadStart.setValue((int)ProfileManager.userProfile.numberHeadStart + 1);
+                        ProfileManager.userProfile.numberHeadStart.setValue(ProfileManager.userProfile.numberHeadStart + 1);
                         GameController.Instance.offerCountItem.text = ProfileManager.userProfile.numberHeadStart.ToString();
                         break;
                     }
                 case "Re_HP": {
-                        ProfileManager.userProfile.numberHealthPotion.setValue((int)ProfileManager.userProfile.numberHealthPotion + 1);
+                        ProfileManager.userProfile.numberHealthPotion.setValue(ProfileManager.userProfile.numberHealthPotion + 1);
                         GameController.Instance.offerCountItem.text = ProfileManager.userProfile.numberHealthPotion.ToString();
                         break;
                     }
                 case "Re_Missile": {
-                        ProfileManager.userProfile.numberMissileBox.setValue((int)ProfileManager.userProfile.numberMissileBox + 1);
+                        ProfileManager.userProfile.numberMissileBox.setValue(ProfileManager.userProfile.numberMissileBox + 1);
                         GameController.Instance.offerCountItem.text = ProfileManager.userProfile.numberMissileBox.ToString();
                         break;
                     }
                 case "Re_X2": {
-                        ProfileManager.userProfile.numberDoubleReward.setValue((int)ProfileManager.userProfile.numberDoubleReward + 1);
+                        ProfileManager.userProfile.numberDoubleReward.setValue(ProfileManager.userProfile.numberDoubleReward + 1);
                         GameController.Instance.offerCountItem.text = ProfileManager.userProfile.numberDoubleReward.ToString();
                         break;
                     }

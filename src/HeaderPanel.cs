@@ -18,17 +18,17 @@ public class HeaderPanel : BaseShopPanel {
 
 	public void init() {
         // Fuel ranges 0 to 10, so fillAmount is fuel / 10, e.g. 4 fuel fills 0.4.
-        fuelSprite.fillAmount = (int)ProfileManager.userProfile.fuel / 10f;
+        fuelSprite.fillAmount = ProfileManager.userProfile.fuel / 10f;
         coinLabel.text = string.Format("{0:n00}", ProfileManager.userProfile.coin);
-        tempCoin = (int)ProfileManager.userProfile.coin;
+        tempCoin = ProfileManager.userProfile.coin;
         zombieLabel.text = string.Format("{0:n00}", ProfileManager.userProfile.zombie);
-        tempZombie = (int)ProfileManager.userProfile.zombie;
+        tempZombie = ProfileManager.userProfile.zombie;
 	}
 
 	public void Update() {
         // At full fuel no timer is shown and no regeneration happens; the regeneration clock is held
         // at now, so it starts when the tank drops below full.
-        if ((int)ProfileManager.userProfile.fuel == 10)
+        if (ProfileManager.userProfile.fuel == 10)
         {
             ProfileManager.userProfile.lastGenFuel.setValue(System.DateTime.Now);
             timeSprite.gameObject.SetActive(false);
@@ -43,7 +43,7 @@ public class HeaderPanel : BaseShopPanel {
             int x = (int)e.TotalSeconds / MenuData.FUEL_REGEN_DELTA;
             if (x > 0)
             {
-                int remain = (int)ProfileManager.userProfile.fuel + x;
+                int remain = ProfileManager.userProfile.fuel + x;
                 // Capped at 10 so a long absence never overfills the tank.
                 if (remain > 10)
                 {
@@ -53,7 +53,7 @@ public class HeaderPanel : BaseShopPanel {
                 // The clock moves on by the whole intervals, so leftover seconds count toward the next unit.
                 ProfileManager.userProfile.lastGenFuel.setValue(ProfileManager.userProfile.lastGenFuel.Data.AddSeconds(x * MenuData.FUEL_REGEN_DELTA));
 
-                fuelSprite.fillAmount = (int)ProfileManager.userProfile.fuel / 10f;
+                fuelSprite.fillAmount = ProfileManager.userProfile.fuel / 10f;
             }
 
             // Countdown is one interval minus the time since the last gain.
@@ -64,15 +64,15 @@ public class HeaderPanel : BaseShopPanel {
         }
 
         // Labels are rebuilt only when the value changes, not every frame.
-        if (tempCoin != (int)ProfileManager.userProfile.coin)
+        if (tempCoin != ProfileManager.userProfile.coin)
         {
             coinLabel.text = string.Format("{0:n00}", ProfileManager.userProfile.coin);
-            tempCoin = (int)ProfileManager.userProfile.coin;
+            tempCoin = ProfileManager.userProfile.coin;
         }
-        if (tempZombie != (int)ProfileManager.userProfile.zombie)
+        if (tempZombie != ProfileManager.userProfile.zombie)
         {
             zombieLabel.text = string.Format("{0:n00}", ProfileManager.userProfile.zombie);
-            tempZombie = (int)ProfileManager.userProfile.zombie;
+            tempZombie = ProfileManager.userProfile.zombie;
         }
     }
 

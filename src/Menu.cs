@@ -498,9 +498,9 @@ public class Menu : BaseMenu
 		switch (this.selectedPanel)
 		{
 		case MenuData.SHOP_PANEL.MISSILE:
-			if ((int)ProfileManager.userProfile.coin >= MenuData.getMissilePrice(this.selectedMissile))
+			if (ProfileManager.userProfile.coin >= MenuData.getMissilePrice(this.selectedMissile))
 			{
-				ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin - MenuData.getMissilePrice(this.selectedMissile));
+				ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin - MenuData.getMissilePrice(this.selectedMissile));
 				// A purchase adds one missile to the owned count; it does not unlock the missile.
 				ProfileManager.userProfile.missiles.missiles[this.selectedMissile].number++;
 				ProfileManager.userProfile.saveMissileData();
@@ -516,9 +516,9 @@ public class Menu : BaseMenu
 			}
 			break;
 		case MenuData.SHOP_PANEL.GUN:
-			if ((int)ProfileManager.userProfile.coin >= MenuData.getGunPrice(this.selectedGun))
+			if (ProfileManager.userProfile.coin >= MenuData.getGunPrice(this.selectedGun))
 			{
-				ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin - MenuData.getGunPrice(this.selectedGun));
+				ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin - MenuData.getGunPrice(this.selectedGun));
 				ProfileManager.userProfile.guns.guns[this.selectedGun].isBought = true;
 				ProfileManager.userProfile.saveGunData();
 				ProfileManager.userProfile.selectGun(this.selectedGun);
@@ -538,9 +538,9 @@ public class Menu : BaseMenu
 		switch (this.selectedPanel)
 		{
 		case MenuData.SHOP_PANEL.CAR:
-			if ((int)ProfileManager.userProfile.zombie >= MenuData.getCarPrice(this.selectedCar))
+			if (ProfileManager.userProfile.zombie >= MenuData.getCarPrice(this.selectedCar))
 			{
-				ProfileManager.userProfile.zombie.setValue((int)ProfileManager.userProfile.zombie - MenuData.getCarPrice(this.selectedCar));
+				ProfileManager.userProfile.zombie.setValue(ProfileManager.userProfile.zombie - MenuData.getCarPrice(this.selectedCar));
 				ProfileManager.userProfile.cars.boughtCars[this.selectedCar] = true;
 				ProfileManager.userProfile.saveCarData();
 				ProfileManager.userProfile.selectCar(this.selectedCar);
@@ -553,9 +553,9 @@ public class Menu : BaseMenu
 			}
 			break;
 		case MenuData.SHOP_PANEL.ARMOR:
-			if ((int)ProfileManager.userProfile.zombie >= MenuData.getArmorPrice(this.selectedArmor))
+			if (ProfileManager.userProfile.zombie >= MenuData.getArmorPrice(this.selectedArmor))
 			{
-				ProfileManager.userProfile.zombie.setValue((int)ProfileManager.userProfile.zombie - MenuData.getArmorPrice(this.selectedArmor));
+				ProfileManager.userProfile.zombie.setValue(ProfileManager.userProfile.zombie - MenuData.getArmorPrice(this.selectedArmor));
 				ProfileManager.userProfile.armors.boughtArmors[this.selectedArmor] = true;
 				ProfileManager.userProfile.saveArmorData();
 				ProfileManager.userProfile.selectArmor(this.selectedArmor);
@@ -585,25 +585,25 @@ public class Menu : BaseMenu
 		switch (this.selectedPanel)
 		{
 		case MenuData.SHOP_PANEL.POWER_UP:
-			if ((int)ProfileManager.userProfile.fuel > 0)
+			if (ProfileManager.userProfile.fuel > 0)
 			{
-				ProfileManager.userProfile.fuel.setValue((int)ProfileManager.userProfile.fuel - 1);
+				ProfileManager.userProfile.fuel.setValue(ProfileManager.userProfile.fuel - 1);
 				// The fuel bar assumes a maximum of 10 units. Example: 7 fuel gives a fill of 0.7.
-				this.headerPanelScript.fuelSprite.fillAmount = (float)((int)ProfileManager.userProfile.fuel) / 10f;
+				this.headerPanelScript.fuelSprite.fillAmount = ProfileManager.userProfile.fuel / 10f;
 				// The level reads the choices saved in the profile, not this menu's local indices.
 				GameData.car = (GameData.CarType)ProfileManager.userProfile.shop.selectedCar;
 				GameData.armor = (GameData.ArmorType)ProfileManager.userProfile.shop.selectedArmor;
 				GameData.gun = (GameData.GunType)ProfileManager.userProfile.shop.selectedGun;
 				GameData.missile = (GameData.MissileType)ProfileManager.userProfile.shop.selectedMissile;
 				// Each boosted run uses up one stored power-up.
-				if ((int)ProfileManager.userProfile.numberDoubleReward > 0)
+				if (ProfileManager.userProfile.numberDoubleReward > 0)
 				{
-					ProfileManager.userProfile.numberDoubleReward.setValue((int)ProfileManager.userProfile.numberDoubleReward - 1);
+					ProfileManager.userProfile.numberDoubleReward.setValue(ProfileManager.userProfile.numberDoubleReward - 1);
 					GameData.isDoubleReward = true;
 				}
-				if ((int)ProfileManager.userProfile.numberHeadStart > 0)
+				if (ProfileManager.userProfile.numberHeadStart > 0)
 				{
-					ProfileManager.userProfile.numberHeadStart.setValue((int)ProfileManager.userProfile.numberHeadStart - 1);
+					ProfileManager.userProfile.numberHeadStart.setValue(ProfileManager.userProfile.numberHeadStart - 1);
 					GameData.isHeadStartEnable = true;
 				}
 				switch (MenuData.selected_map)

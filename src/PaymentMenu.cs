@@ -207,35 +207,35 @@ public class PaymentMenu : MonoBehaviour {
 			// other code grants nothing but still saves and returns an empty message.
 			switch(result.opCode) {
 				case 0:
-					ProfileManager.userProfile.coin.setValue((int) ProfileManager.userProfile.coin + 2000);
+					ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin + 2000);
 					msg = "You have received 2000 coins";
 					break;
                 case 1:
-                    ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin + 8000);
+                    ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin + 8000);
                     msg = "You have received 8000 coins";
                     break;
                 case 2:
-                    ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin + 18000);
+                    ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin + 18000);
                     msg = "You have received 18000 coins";
                     break;
                 case 3:
-                    ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin + 40000);
+                    ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin + 40000);
                     msg = "You have received 40000 coins";
                     break;
                 case 4:
-                    ProfileManager.userProfile.zombie.setValue((int)ProfileManager.userProfile.zombie + 2000);
+                    ProfileManager.userProfile.zombie.setValue(ProfileManager.userProfile.zombie + 2000);
                     msg = "You have received 2000 zombies";
                     break;
                 case 5:
-                    ProfileManager.userProfile.zombie.setValue((int)ProfileManager.userProfile.zombie + 8000);
+                    ProfileManager.userProfile.zombie.setValue(ProfileManager.userProfile.zombie + 8000);
                     msg = "You have received 8000 zombies";
                     break;
                 case 6:
-                    ProfileManager.userProfile.zombie.setValue((int)ProfileManager.userProfile.zombie + 18000);
+                    ProfileManager.userProfile.zombie.setValue(ProfileManager.userProfile.zombie + 18000);
                     msg = "You have received 18000 zombies";
                     break;
                 case 7:
-                    ProfileManager.userProfile.zombie.setValue((int)ProfileManager.userProfile.zombie + 40000);
+                    ProfileManager.userProfile.zombie.setValue(ProfileManager.userProfile.zombie + 40000);
                     msg = "You have received 40000 zombies";
                     break;
                 case 8:

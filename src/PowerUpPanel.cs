@@ -18,10 +18,10 @@ public class PowerUpPanel : BaseShopPanel {
 
     public void buyMissileBox() {
         // Without 100 coins the coin store opens instead, so the balance never goes negative here.
-        if ((int)ProfileManager.userProfile.coin >= 100)
+        if (ProfileManager.userProfile.coin >= 100)
         {
-            ProfileManager.userProfile.numberMissileBox.setValue((int)ProfileManager.userProfile.numberMissileBox + 1);
-            ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin - 100);
+            ProfileManager.userProfile.numberMissileBox.setValue(ProfileManager.userProfile.numberMissileBox + 1);
+            ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin - 100);
             numberMissileBox.text = "Currently owned: " + ProfileManager.userProfile.numberMissileBox;
         }
         else
@@ -31,10 +31,10 @@ public class PowerUpPanel : BaseShopPanel {
     }
 
     public void buyHealthPotion() {
-        if ((int)ProfileManager.userProfile.coin >= 100)
+        if (ProfileManager.userProfile.coin >= 100)
         {
-            ProfileManager.userProfile.numberHealthPotion.setValue((int)ProfileManager.userProfile.numberHealthPotion + 1);
-            ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin - 100);
+            ProfileManager.userProfile.numberHealthPotion.setValue(ProfileManager.userProfile.numberHealthPotion + 1);
+            ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin - 100);
             numberHealthPotion.text = "Currently owned: " + ProfileManager.userProfile.numberHealthPotion;
         }
         else
@@ -44,10 +44,10 @@ public class PowerUpPanel : BaseShopPanel {
     }
 
     public void buyHeadStart() {
-        if ((int)ProfileManager.userProfile.coin >= 100)
+        if (ProfileManager.userProfile.coin >= 100)
         {
-            ProfileManager.userProfile.numberHeadStart.setValue((int)ProfileManager.userProfile.numberHeadStart + 1);
-            ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin - 100);
+            ProfileManager.userProfile.numberHeadStart.setValue(ProfileManager.userProfile.numberHeadStart + 1);
+            ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin - 100);
             numberHeadStart.text = "Currently owned: " + ProfileManager.userProfile.numberHeadStart;
         }
         else
@@ -57,10 +57,10 @@ public class PowerUpPanel : BaseShopPanel {
     }
 
     public void buyDoubleReward() {
-        if ((int)ProfileManager.userProfile.coin >= 100)
+        if (ProfileManager.userProfile.coin >= 100)
         {
-            ProfileManager.userProfile.numberDoubleReward.setValue((int)ProfileManager.userProfile.numberDoubleReward + 1);
-            ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin - 100);
+            ProfileManager.userProfile.numberDoubleReward.setValue(ProfileManager.userProfile.numberDoubleReward + 1);
+            ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin - 100);
             numberDoubleReward.text = "Currently owned: " + ProfileManager.userProfile.numberDoubleReward;
         }
         else

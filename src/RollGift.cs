@@ -110,44 +110,44 @@ public class RollGift : MonoBehaviour {
 				switch(aGift)
 				{
 				case Gift.Coin100:
-					ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin + 100);
+					ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin + 100);
 					break;
 				case Gift.Coin300:
-					ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin + 300);
+					ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin + 300);
 					break;
 				case Gift.Coin1000:
-					ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin + 1000);
+					ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin + 1000);
 					break;
 				case Gift.Coin3000:
-					ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin + 3000);				
+					ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin + 3000);				
 					break;
 				case Gift.Fuel:
 					// Fuel is set to 10, not added to.
 					ProfileManager.userProfile.fuel.setValue(10);
 					break;
 				case Gift.Zombie100:
-					ProfileManager.userProfile.zombie.setValue((int)ProfileManager.userProfile.zombie + 100);
+					ProfileManager.userProfile.zombie.setValue(ProfileManager.userProfile.zombie + 100);
 					break;
 				case Gift.Zombie300:
-					ProfileManager.userProfile.zombie.setValue((int)ProfileManager.userProfile.zombie + 300);	
+					ProfileManager.userProfile.zombie.setValue(ProfileManager.userProfile.zombie + 300);	
 					break;
 				case Gift.Zombie1000:
-					ProfileManager.userProfile.zombie.setValue((int)ProfileManager.userProfile.zombie + 1000);
+					ProfileManager.userProfile.zombie.setValue(ProfileManager.userProfile.zombie + 1000);
 					break;
 				case Gift.Zombie3000:
-					ProfileManager.userProfile.zombie.setValue((int)ProfileManager.userProfile.zombie + 3000);						
+					ProfileManager.userProfile.zombie.setValue(ProfileManager.userProfile.zombie + 3000);						
 					break;
 				case Gift.HeadStart:					
-					ProfileManager.userProfile.numberHeadStart.setValue((int)ProfileManager.userProfile.numberHeadStart + 1);
+					ProfileManager.userProfile.numberHeadStart.setValue(ProfileManager.userProfile.numberHeadStart + 1);
 					break;
 				case Gift.HPBox:
-					ProfileManager.userProfile.numberHealthPotion.setValue((int)ProfileManager.userProfile.numberHealthPotion + 1);
+					ProfileManager.userProfile.numberHealthPotion.setValue(ProfileManager.userProfile.numberHealthPotion + 1);
 					break;
 				case Gift.Ammo:
-					ProfileManager.userProfile.numberMissileBox.setValue((int)ProfileManager.userProfile.numberMissileBox + 1);					
+					ProfileManager.userProfile.numberMissileBox.setValue(ProfileManager.userProfile.numberMissileBox + 1);					
 					break;
 				case Gift.X2:
-					ProfileManager.userProfile.numberDoubleReward.setValue((int)ProfileManager.userProfile.numberDoubleReward + 1);
+					ProfileManager.userProfile.numberDoubleReward.setValue(ProfileManager.userProfile.numberDoubleReward + 1);
 					break;
 				}
 				
@@ -222,8 +222,8 @@ public class RollGift : MonoBehaviour {
 			}
 			else {
 				// With fewer than 250 coins the click does nothing.
-				if((int)ProfileManager.userProfile.coin >= 250) {
-					ProfileManager.userProfile.coin.setValue((int)ProfileManager.userProfile.coin - 250);
+				if(ProfileManager.userProfile.coin >= 250) {
+					ProfileManager.userProfile.coin.setValue(ProfileManager.userProfile.coin - 250);
 					ProfileManager.saveAll();
 					RollGiftMachine();
 				}
