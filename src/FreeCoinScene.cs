@@ -320,9 +320,9 @@ public class FreeCoinScene : MonoBehaviour
 
 		// The tier's cost is subtracted from the banked views, so the leftover carries over, e.g.
 		// 7 banked minus 5 leaves 2.
-		int num = GetRequiredNumberView (id);
+		int requiredNumberView = GetRequiredNumberView (id);
 
-		ProfileManager.userProfile.numberViewVideo.setValue(ProfileManager.userProfile.numberViewVideo - num);
+		ProfileManager.userProfile.numberViewVideo.setValue(ProfileManager.userProfile.numberViewVideo - requiredNumberView);
 
 		// Advancing rewardID moves Update on to the next button. This also happens for an unknown
 		// id, which grants nothing.

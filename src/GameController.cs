@@ -101,9 +101,9 @@ public class GameController : MonoBehaviour {
         sfxSound.volume = ProfileManager.settings.sfxVolume;
         // Car and armor are matched by enum value against child order, so carsTransform and the
         // Armor children must stay in enum order.
-        int selectedIndex = (int) GameData.car;
+        int selectedCarIndex = (int) GameData.car;
         for (int i = 0; i < carsTransform.Length; i++) {
-            if (i == selectedIndex) {
+            if (i == selectedCarIndex) {
                 selectedCarTransfrom = carsTransform[i];
                 selectedCarTransfrom.gameObject.SetActive(true);
                 // FindChild returns null if the car lacks a "CarBody/Armor" child, and the loop
@@ -111,9 +111,9 @@ public class GameController : MonoBehaviour {
                 Transform armors = selectedCarTransfrom.FindChild("CarBody/Armor");
                 // With ArmorType.None (-1) no index matches, so every armor piece is destroyed and
                 // mayCua is left unassigned.
-                int selectedIndex2 = (int) GameData.armor;
+                int selectedArmorIndex = (int) GameData.armor;
                 for (int j = 0; j < armors.childCount; j++) {
-                    if (j == selectedIndex2) {
+                    if (j == selectedArmorIndex) {
                         Transform playingArmor = armors.GetChild(j);
                         playingArmor.gameObject.SetActive(true);
                         selectedCarTransfrom.GetComponent<CarDead>().mayCua = playingArmor.GetComponent<Animator>();

@@ -37,13 +37,13 @@ public class HeaderPanel : BaseShopPanel {
         else
         {
             timeSprite.gameObject.SetActive(true);
-            System.TimeSpan e = new System.TimeSpan(System.DateTime.Now.Ticks - ProfileManager.userProfile.lastGenFuel.Data.Ticks);
+            System.TimeSpan elapsed = new System.TimeSpan(System.DateTime.Now.Ticks - ProfileManager.userProfile.lastGenFuel.Data.Ticks);
             // Whole regen intervals since the last gain; with a 300 second delta, 650 seconds
             // elapsed gives 2 units.
-            int x = (int)e.TotalSeconds / MenuData.FUEL_REGEN_DELTA;
-            if (x > 0)
+            int gainedFuel = (int)elapsed.TotalSeconds / MenuData.FUEL_REGEN_DELTA;
+            if (gainedFuel > 0)
             {
-                int remain = ProfileManager.userProfile.fuel + x;
+                int remain = ProfileManager.userProfile.fuel + gainedFuel;
                 // Capped at 10 so a long absence never overfills the tank.
                 if (remain > 10)
                 {
@@ -51,7 +51,7 @@ public class HeaderPanel : BaseShopPanel {
                 }
                 ProfileManager.userProfile.fuel.setValue(remain);
                 // The clock moves on by the whole intervals, so leftover seconds count toward the next unit.
-                ProfileManager.userProfile.lastGenFuel.setValue(ProfileManager.userProfile.lastGenFuel.Data.AddSeconds(x * MenuData.FUEL_REGEN_DELTA));
+                ProfileManager.userProfile.lastGenFuel.setValue(ProfileManager.userProfile.lastGenFuel.Data.AddSeconds(gainedFuel * MenuData.FUEL_REGEN_DELTA));
 
                 fuelSprite.fillAmount = ProfileManager.userProfile.fuel / 10f;
             }

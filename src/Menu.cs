@@ -35,10 +35,10 @@ public class Menu : BaseMenu
 		// DateTime.MinValue ticks are used, so a first launch always counts as more than 24 hours
 		// ago.
 		string key = "occsgo";
-		long num = long.Parse(PlayerPrefs.GetString(key, DateTime.MinValue.Ticks.ToString()));
+		long lastOpenTicks = long.Parse(PlayerPrefs.GetString(key, DateTime.MinValue.Ticks.ToString()));
 		// Measured in local time, so a clock change can shorten or lengthen the wait. Example:
 		// ticks saved 25 hours ago gives TotalHours 25, which opens the free case.
-		TimeSpan ts = new TimeSpan(DateTime.Now.Ticks - num);
+		TimeSpan ts = new TimeSpan(DateTime.Now.Ticks - lastOpenTicks);
 		if (ts.TotalHours >= 24.0)
 		{
 			this.panelOpenCase.SetActive(true);
@@ -240,34 +240,34 @@ public class Menu : BaseMenu
 		this.missilesPanel.SetActive(false);
 		this.gunsPanel.SetActive(false);
 		this.armorPanel.SetActive(false);
-		bool active = false;
-		bool active2 = false;
-		bool active3 = false;
+		bool carsGroupActive = false;
+		bool missilesGroupActive = false;
+		bool gunsGroupActive = false;
 		switch (this.selectedPanel)
 		{
 		case MenuData.SHOP_PANEL.MISSILE:
 			this.missilesPanel.SetActive(true);
-			active2 = true;
+			missilesGroupActive = true;
 			break;
 		case MenuData.SHOP_PANEL.CAR:
 			this.carsPanel.SetActive(true);
-			active = true;
-			active3 = true;
+			carsGroupActive = true;
+			gunsGroupActive = true;
 			break;
 		case MenuData.SHOP_PANEL.GUN:
 			this.gunsPanel.SetActive(true);
-			active = true;
-			active3 = true;
+			carsGroupActive = true;
+			gunsGroupActive = true;
 			break;
 		case MenuData.SHOP_PANEL.ARMOR:
 			this.armorPanel.SetActive(true);
-			active = true;
-			active3 = true;
+			carsGroupActive = true;
+			gunsGroupActive = true;
 			break;
 		}
-		this.carsGroup.SetActive(active);
-		this.missilesGroup.SetActive(active2);
-		this.gunsGroup.SetActive(active3);
+		this.carsGroup.SetActive(carsGroupActive);
+		this.missilesGroup.SetActive(missilesGroupActive);
+		this.gunsGroup.SetActive(gunsGroupActive);
 	}
 
 	/// <summary>
