@@ -7,7 +7,7 @@ public class ArmorData {
     public bool[] boughtArmors;
 
     public ArmorData() {
-        boughtArmors = new bool[4];
+        boughtArmors = new bool[MenuData.NUMBER_ARMOR];
         for (int i = 0; i<boughtArmors.Length; i++) {
             boughtArmors[i] = false;
         }

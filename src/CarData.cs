@@ -6,7 +6,7 @@ public class CarData {
     public bool[] boughtCars;
 
     public CarData() {
-        boughtCars = new bool[9];
+        boughtCars = new bool[MenuData.NUMBER_CAR];
         boughtCars[0] = true;
         for (int i = 1; i<boughtCars.Length; i++) {
             boughtCars[i] = false;

@@ -9,7 +9,7 @@ public class GunData
 
     public GunData()
     {
-        guns = new Gun[8];
+        guns = new Gun[MenuData.NUMBER_GUNS];
         for (int i = 0; i < guns.Length; i++ )
 	    {
             guns[i] = new Gun(i,0);    

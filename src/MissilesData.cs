@@ -9,7 +9,7 @@ public class MissilesData
 
     public MissilesData()
     {
-        missiles = new Missile[7];
+        missiles = new Missile[MenuData.NUMBER_MISSILES];
         for (int i = 0; i < missiles.Length; i++ )
 	    {
             missiles[i] = new Missile(i,0);    
